@@ -23,10 +23,11 @@ public static class Game {
     /// <summary>click NAME (or a path such as Level_2/SubLevel_1), back, tap X Y, slide NAME VALUE, wait SECONDS, look.</summary>
     public static string Do(string command) {
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        string result = "";
+        string verb = words.FirstOrDefault();
         GameObject target = words.Length > 1 ? Host.Find(words[1]) : null;
-        switch (words.FirstOrDefault()) {
-            case "click": if (target != null) Host.Click(target); else result = "no " + words[1] + "\n"; break;
+        if ((verb == "click" || verb == "slide") && target == null) return "no such object\n";
+        switch (verb) {
+            case "click": Host.Click(target); break;
             case "back": Host.Key(KeyCode.Escape); break;
             case "tap": Host.Touch(float.Parse(words[1]), float.Parse(words[2])); break;
             case "slide": target.GetComponent<UISlider>().sliderValue = float.Parse(words[2]); break;
@@ -35,7 +36,7 @@ public static class Game {
             default: return "commands: click NAME, back, tap X Y, slide NAME VALUE, wait SECONDS, look\n";
         }
         Host.Frame();
-        return words[0] == "look" ? Look() : result;
+        return verb == "look" ? Look() : "";
     }
 
     static string Look() {

@@ -15,7 +15,6 @@ namespace UnityEngine {
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
         public static bool operator ==(Object a, Object b) { return IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b); }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object o) { return o is Object other ? this == other : o == null && destroyed; }
         public override int GetHashCode() { return base.GetHashCode(); }
 
@@ -30,14 +29,6 @@ namespace UnityEngine {
             Host.hold--;
             Host.Refresh(copy);
             return map[original];
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-            Object copy = Instantiate(original);
-            Transform t = copy is GameObject go ? go.transform : ((Component)copy).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return copy;
         }
 
         static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> map) {
