@@ -6,7 +6,6 @@ using UnityEngine;
 
 public static class Game {
     public static void Main() {
-        Host.PrefsFile = "PlayerPrefs.txt";
         Start();
         string line;
         while (!Host.quit && (line = Console.ReadLine()) != null) Console.Write(Do(line));

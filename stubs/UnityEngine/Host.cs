@@ -20,8 +20,6 @@ namespace UnityEngine {
 
         public static IEnumerable<GameObject> Objects { get { return all.Where(go => go.active); } }
 
-        public static string PrefsFile { set { PlayerPrefs.Use(value); } }
-
         public static void RegisterScene(int index, Action build) { scenes[index] = build; }
 
         /// <summary>Destroys the scene's objects but those kept by DontDestroyOnLoad, then builds scene index.</summary>
