@@ -112,9 +112,8 @@ public class NPCManager : MonoBehaviour
 					this.waveNpcNum = GameLevel.current_sub_level_info.npc_num;
 					NPCManager.npc_info_list = null;
 					NPCManager.npc_info_list = new List<NpcInfo>();
-					foreach (object obj in GameLevel.current_sub_level_info.npcs)
+					foreach (DictionaryEntry dictionaryEntry in GameLevel.current_sub_level_info.npcs)
 					{
-						DictionaryEntry dictionaryEntry = (DictionaryEntry)obj;
 						NpcInfo npcInfo = dictionaryEntry.Value as NpcInfo;
 						for (int i = 0; i < npcInfo.num; i++)
 						{
@@ -499,27 +498,27 @@ public class NPCManager : MonoBehaviour
 			this.currentWaveCreatedNpcSum++;
 			// Tints by spawn progress. For example, the 5th of 10 units gives a ratio of 0.5,
 			// which gives white.
-			if ((float)this.currentWaveCreatedNpcSum / (float)this.waveNpcNum > 0.8f)
+			if ((float)this.currentWaveCreatedNpcSum / this.waveNpcNum > 0.8f)
 			{
 				this.changeAmbient = true;
 				this.ambientValue = new Color(0.3f, 0.3f, 1f);
 			}
-			else if ((float)this.currentWaveCreatedNpcSum / (float)this.waveNpcNum > 0.6f)
+			else if ((float)this.currentWaveCreatedNpcSum / this.waveNpcNum > 0.6f)
 			{
 				this.changeAmbient = true;
 				this.ambientValue = new Color(0.6f, 0.4f, 0f);
 			}
-			else if ((float)this.currentWaveCreatedNpcSum / (float)this.waveNpcNum > 0.4f)
+			else if ((float)this.currentWaveCreatedNpcSum / this.waveNpcNum > 0.4f)
 			{
 				this.changeAmbient = true;
 				this.ambientValue = new Color(1f, 1f, 1f);
 			}
-			else if ((float)this.currentWaveCreatedNpcSum / (float)this.waveNpcNum > 0.2f)
+			else if ((float)this.currentWaveCreatedNpcSum / this.waveNpcNum > 0.2f)
 			{
 				this.changeAmbient = true;
 				this.ambientValue = new Color(1f, 0.8f, 0.6f);
 			}
-			else if ((float)this.currentWaveCreatedNpcSum / (float)this.waveNpcNum > 0f)
+			else if ((float)this.currentWaveCreatedNpcSum / this.waveNpcNum > 0f)
 			{
 				this.changeAmbient = true;
 				this.ambientValue = new Color(0.9f, 0.4f, 0f);

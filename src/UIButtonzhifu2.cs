@@ -68,7 +68,7 @@ public class UIButtonzhifu2 : MonoBehaviour
 	private void BeginPage(float width, float height)
 	{
 		// Centres an area of the given size on the screen.
-		GUILayout.BeginArea(new Rect(((float)Screen.width - width) / 2f, ((float)Screen.height - height) / 2f, width, height));
+		GUILayout.BeginArea(new Rect((Screen.width - width) / 2f, (Screen.height - height) / 2f, width, height));
 	}
 
 	private void EndPage()
