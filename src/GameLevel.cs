@@ -80,9 +80,8 @@ public class GameLevel : MonoBehaviour {
             }
 
 
-            for (int ii = 1; ii <= LevelConfig.Instance.max_sub_level_num; ii++) {
-                int sub_level_id = ii;
-                GameObject subLevel = levels[i].transform.Find("SubLevel_" + ii).gameObject;
+            for (int sub_level_id = 1; sub_level_id <= LevelConfig.Instance.max_sub_level_num; sub_level_id++) {
+                GameObject subLevel = levels[i].transform.Find("SubLevel_" + sub_level_id).gameObject;
                 if (isSubLevelOpenForUser(level_id, sub_level_id)) {
                     subLevel.transform.Find("Background").GetComponent<UISprite>().spriteName = "sublevel_unlocked";
                 } else {
@@ -120,9 +119,7 @@ public class GameLevel : MonoBehaviour {
 					PlayerPrefs.SetInt("guanshu",guanshu);
 
                         Debug.Log(level_id + ":" + sub_level_id);
-                        int _sub_level_id = int.Parse(sub_level_id);
-                    int _level_id = int.Parse(level_id);
-                    EnterSubLevel(_level_id, _sub_level_id);
+                    EnterSubLevel(zhangjie, guanshu);
                 }
 
                 break;

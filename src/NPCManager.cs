@@ -110,7 +110,6 @@ public class NPCManager : MonoBehaviour
 					// Builds one list entry per unit. For example, an NpcInfo with num 3 adds 3
 					// entries that share the same object.
 					this.waveNpcNum = GameLevel.current_sub_level_info.npc_num;
-					NPCManager.npc_info_list = null;
 					NPCManager.npc_info_list = new List<NpcInfo>();
 					foreach (DictionaryEntry dictionaryEntry in GameLevel.current_sub_level_info.npcs)
 					{
